@@ -1,0 +1,75 @@
+using System;
+using System.Diagnostics;
+using System.Windows;
+using System.Windows.Browser;
+
+namespace SilverlightApplication1
+{
+    /// <summary>
+    /// Application root: wires lifetime events before loading App.xaml, and shows MainPage on
+    /// startup.
+    /// </summary>
+    public class App : Application
+    {
+        private bool _contentLoaded;
+
+        public App()
+        {
+            base.Startup += new StartupEventHandler(Application_Startup);
+            base.Exit += new EventHandler(Application_Exit);
+            base.UnhandledException += new EventHandler<ApplicationUnhandledExceptionEventArgs>(Application_UnhandledException);
+            InitializeComponent();
+        }
+
+        private void Application_Startup(object sender, StartupEventArgs e)
+        {
+            base.RootVisual = new MainPage();
+        }
+
+        private void Application_Exit(object sender, EventArgs e)
+        {
+        }
+
+        private void Application_UnhandledException(object sender, ApplicationUnhandledExceptionEventArgs e)
+        {
+            App app = this;
+            // With a debugger attached the exception stays unhandled so the debugger can break on
+            // it.
+            if (!Debugger.IsAttached)
+            {
+                e.Handled = true;
+                // Reported later on the dispatcher, after this handler returns.
+                Deployment.Current.Dispatcher.BeginInvoke(delegate() {
+                    app.ReportErrorToDOM(e);
+                });
+            }
+        }
+
+        private void ReportErrorToDOM(ApplicationUnhandledExceptionEventArgs e)
+        {
+            // Any failure while reporting, such as no page access, is swallowed so the error
+            // handler cannot throw again.
+            try
+            {
+                string stackTrace = e.ExceptionObject.Message + e.ExceptionObject.StackTrace;
+                // Double quotes and CRLF would end the JavaScript string literal early, so they
+                // are swapped for single quotes and an escaped newline.
+                stackTrace = stackTrace.Replace('"', '\'').Replace("\r\n", @"\n");
+                HtmlPage.Window.Eval("throw new Error(\"Unhandled Error in Silverlight Application " + stackTrace + "\");");
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        [DebuggerNonUserCode]
+        public void InitializeComponent()
+        {
+            if (!this._contentLoaded)
+            {
+                this._contentLoaded = true;
+                Application.LoadComponent(this, new Uri("/SilverlightApplication1;component/App.xaml", UriKind.Relative));
+            }
+        }
+    }
+}
