@@ -32,7 +32,6 @@ namespace SilverlightApplication1
 
         private void Application_UnhandledException(object sender, ApplicationUnhandledExceptionEventArgs e)
         {
-            App app = this;
             // With a debugger attached the exception stays unhandled so the debugger can break on
             // it.
             if (!Debugger.IsAttached)
@@ -40,7 +39,7 @@ namespace SilverlightApplication1
                 e.Handled = true;
                 // Reported later on the dispatcher, after this handler returns.
                 Deployment.Current.Dispatcher.BeginInvoke(delegate() {
-                    app.ReportErrorToDOM(e);
+                    ReportErrorToDOM(e);
                 });
             }
         }
