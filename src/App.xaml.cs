@@ -50,11 +50,11 @@ namespace SilverlightApplication1
             // handler cannot throw again.
             try
             {
-                string stackTrace = e.ExceptionObject.Message + e.ExceptionObject.StackTrace;
+                string errorMessage = e.ExceptionObject.Message + e.ExceptionObject.StackTrace;
                 // Double quotes and CRLF would end the JavaScript string literal early, so they
                 // are swapped for single quotes and an escaped newline.
-                stackTrace = stackTrace.Replace('"', '\'').Replace("\r\n", @"\n");
-                HtmlPage.Window.Eval("throw new Error(\"Unhandled Error in Silverlight Application " + stackTrace + "\");");
+                errorMessage = errorMessage.Replace('"', '\'').Replace("\r\n", @"\n");
+                HtmlPage.Window.Eval("throw new Error(\"Unhandled Error in Silverlight Application " + errorMessage + "\");");
             }
             catch (Exception)
             {
