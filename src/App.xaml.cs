@@ -15,15 +15,15 @@ namespace SilverlightApplication1
 
         public App()
         {
-            base.Startup += new StartupEventHandler(Application_Startup);
-            base.Exit += new EventHandler(Application_Exit);
-            base.UnhandledException += new EventHandler<ApplicationUnhandledExceptionEventArgs>(Application_UnhandledException);
+            Startup += Application_Startup;
+            Exit += Application_Exit;
+            UnhandledException += Application_UnhandledException;
             InitializeComponent();
         }
 
         private void Application_Startup(object sender, StartupEventArgs e)
         {
-            base.RootVisual = new MainPage();
+            RootVisual = new MainPage();
         }
 
         private void Application_Exit(object sender, EventArgs e)
